@@ -17,6 +17,7 @@ public class AircraftCommander : MonoBehaviour
 
     private List<Point> currentPath;
     private int currentPathStep;
+    private bool waitingForPlay;
 
     public enum State { GOING, SERVING, RETURNING, COMPLETING }
 
@@ -42,6 +43,11 @@ public class AircraftCommander : MonoBehaviour
 		if (!OffshoreSafetyManager.I.IsPlaying())
 			return;
 
+        if (waitingForPlay)
+        {
+            waitingForPlay = false;
+            DoStep();
+        }
 
         AirDebug = "start " + start + " end " + end;
     }
@@ -123,9 +129,12 @@ public class AircraftCommander : MonoBehaviour
     /// </summary>
     private void DoStep()
     {
-		// If play pauses mid-trip the chain stops here and is not resumed by this class.
+		// If play pauses mid-trip the chain waits here, and Update resumes it once play goes on.
 		if (!OffshoreSafetyManager.I.IsPlaying())
+		{
+			waitingForPlay = true;
 			return;
+		}
         
         Source.clip = OffshoreSafetyManager.I.Audios.HelicopterSound.clip;
         Source.Play();

@@ -4,7 +4,6 @@ using System.Text.RegularExpressions;
 using System.Collections.Generic;
 using TMPro;
 using UnityEngine;
-using UnityEngine.Networking;
 
 public class I18n
 {

@@ -5,7 +5,6 @@ using OS;
 using TMPro;
 using UnityEngine;
 using DG.Tweening;
-using DG.Tweening.Core;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;

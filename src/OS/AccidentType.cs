@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using OL.TT;
+using static ZENROZA.TT;
 
 namespace OS
 {

@@ -298,7 +298,7 @@ namespace OS {
                     PlatformCardManager.I.Feedback(I18n.T("NO_SOLVED_NO_MATCH"));
                     break;
             }
-            OffshoreSafetyManager.I.Save(updateTime: false);
+            OffshoreSafetyManager.I.Save(false);
         }
 
         

@@ -1,9 +1,6 @@
-using I2.Loc;
 using UnityEngine;
 using DG.Tweening;
-using DeAudio;
 using System.Collections.Generic;
-using DeInspektor.Attributes;
 using UnityEngine.UI;
 using ZENROZA;
 

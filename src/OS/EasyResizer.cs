@@ -55,6 +55,7 @@ namespace OS
 		}
 
 		private float lastPrintedLog = 0.0f;
+		private bool resized;
 		void Update ()
 		{
 			if(CameraResize != null)
@@ -62,6 +63,9 @@ namespace OS
 				CameraResize.transform.position = new Vector3(1.62f, CameraResize.transform.position.y, CameraResize.transform.position.z);
 				CameraResize.rect = new Rect(new Vector2(CameraResize.rect.position.x, -0.3f), CameraResize.rect.size);
 			}
+			// The reductions below are applied once.
+			if(resized) return;
+			resized = true;
 			if(BackgroundCanvasesEnabled)
 			{
 				foreach(var t in ToBeResized)
@@ -74,7 +78,6 @@ namespace OS
 					// Zooms out by as much as the content shrank, e.g. DesktopReduceBy 0.8 gives
 					// 1.2.
 					float orthoInc = 1f + (1f - Uis.DesktopReduceBy);
-					// This runs every frame, so the size is multiplied again on each frame.
 					CameraResize.orthographicSize *= orthoInc;
 					CameraResize.transform.position = new Vector3(1.8f, CameraResize.transform.position.y, CameraResize.transform.position.z);
 				}

@@ -37,7 +37,7 @@ namespace OS
         /// The OK button stays hidden until the 0.2 s fade ends, so the message cannot be closed
         /// while fading in.
         /// </summary>
-        public static void ShowMessage(Sprite image, string message, bool pausePlay)
+        public static void ShowMessage(Sprite image, string message, bool pausePlay = false)
         {
             if (pausePlay)
             {

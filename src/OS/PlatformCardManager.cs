@@ -449,11 +449,9 @@ namespace OS
 
         public void UpdateSafety()
         {
-            // Abandoned platforms hide the safety drawer. FocusOn never shows it again here, so it
-            // stays hidden for later platforms unless activated elsewhere.
-            if (FocusedPlatform.State == PlatformState.StateValue.ABANDONED)
-                Safety.gameObject.SetActive(false);
-            else
+            // Abandoned platforms hide the safety drawer; any other platform shows it again.
+            Safety.gameObject.SetActive(FocusedPlatform.State != PlatformState.StateValue.ABANDONED);
+            if (FocusedPlatform.State != PlatformState.StateValue.ABANDONED)
                 SafetyLevelDrawer.RedrawSafetyLevel(Safety, FocusedPlatform.SecurityLevel());
         }
 

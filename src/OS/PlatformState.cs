@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using I2.Loc;
 using ZENROZA;
 using UnityEngine;
 using Random = UnityEngine.Random;
@@ -116,9 +115,9 @@ namespace OS {
             WaterColumnHeight = TT.RandomPosFinNum();
             
             ExtractionTypes = new List<ExtractionType>();
-            // The int range excludes 3, so case 3 (oil and gas) is never picked; two of the three
-            // draws give gas.
-            switch (Random.Range(0, 3)) {
+            // The int range excludes 4, so each of cases 0 to 3 is drawn; two of the four draws give
+            // gas alone.
+            switch (Random.Range(0, 4)) {
                 case 0:
                     ExtractionTypes.Add(ExtractionType.GAS);
                     break;
@@ -258,13 +257,12 @@ namespace OS {
             if (AllAccidents.Count > 0) {
                 
                 // The list is reversed in place to walk from the newest accident, then reversed
-                // back. The break runs after the add, so up to four recent types are excluded, not
-                // three.
+                // back. Up to AccidentHistoryWindow recent types are excluded.
                 AllAccidents.Reverse();
                 foreach (var accident in AllAccidents) {
                     accidentHistory.Add(accident.Type);
                     previousAccidents++;
-                    if (previousAccidents > AccidentHistoryWindow) {
+                    if (previousAccidents >= AccidentHistoryWindow) {
                         break;
                     }
                 }
@@ -518,11 +516,14 @@ namespace OS {
                 var accidentS = ES2.Load<string>("PlatformState_" + ID + "_CurrentAccident");
                     Debug.Log("restoring accident " + accidentS);
                     CurrentAccident = Accident.FromString(accidentS, this);
+                    // The saved history below holds it already.
+                    AllAccidents.Remove(CurrentAccident);
             }
 
             if (ES2.Exists("PlatformState_" + ID + "_AllAccidents")) {
                 foreach (var accidentS in ES2.LoadList<string>("PlatformState_" + ID + "_AllAccidents")) {
-                    AllAccidents.Add(Accident.FromString(accidentS, this));
+                    // FromString adds the accident to AllAccidents.
+                    Accident.FromString(accidentS, this);
                 }
             }
          }

@@ -1,10 +1,8 @@
 using ZENROZA;
 using UnityEngine;
-using I2.Loc;
 using TMPro;
 using DG.Tweening;
 using UnityEngine.EventSystems;
-using UnityEngine.Events;
 using System;
 
 namespace OS {

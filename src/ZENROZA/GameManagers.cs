@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using OnLanguage;
 using DG.DeAudio;
 using UnityEngine.SceneManagement;
 

@@ -1,0 +1,88 @@
+// Stand-in for Unity's UnityEngine.Object and ScriptableObject: a named object that compares equal to
+// null once destroyed; Instantiate, Destroy and DontDestroyOnLoad hand over to the StubRuntime.
+using System;
+using System.Runtime.CompilerServices;
+
+namespace UnityEngine
+{
+    public class Object
+    {
+        internal bool destroyed;
+        private string objectName = "";
+
+        public virtual string name { get => objectName; set => objectName = value; }
+
+        static bool IsNull(Object o) => ReferenceEquals(o, null) || o.destroyed;
+
+        public static bool operator ==(Object a, Object b)
+        {
+            bool an = IsNull(a), bn = IsNull(b);
+            if (an || bn) return an && bn;
+            return ReferenceEquals(a, b);
+        }
+
+        public static bool operator !=(Object a, Object b) => !(a == b);
+
+        public static implicit operator bool(Object o) => !IsNull(o);
+
+        public override bool Equals(object other) => other is Object o ? this == o : other == null && IsNull(this);
+
+        public override int GetHashCode() => RuntimeHelpers.GetHashCode(this);
+
+        public override string ToString() => name + " (" + GetType().FullName + ")";
+
+        public static T Instantiate<T>(T original) where T : Object => Cloner.Instantiate(original, null);
+
+        public static T Instantiate<T>(T original, Transform parent) where T : Object => Cloner.Instantiate(original, parent);
+
+        /// <summary>Takes effect at the end of the frame.</summary>
+        public static void Destroy(Object obj) => StubRuntime.QueueDestroy(obj);
+
+        public static void DontDestroyOnLoad(Object target)
+        {
+            var go = target as GameObject ?? (target as Component)?.gameObject;
+            if (!ReferenceEquals(go, null)) go.transform.root.gameObject.keepOnLoad = true;
+        }
+    }
+
+    public class ScriptableObject : Object
+    {
+        public static T CreateInstance<T>() where T : ScriptableObject => (T)CreateInstance(typeof(T));
+
+        public static ScriptableObject CreateInstance(Type type) => (ScriptableObject)Activator.CreateInstance(type, true);
+    }
+
+    public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
+
+    [AttributeUsage(AttributeTargets.Field)]
+    public sealed class SerializeField : Attribute { }
+
+    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
+    public sealed class HeaderAttribute : Attribute
+    {
+        public readonly string header;
+        public HeaderAttribute(string header) { this.header = header; }
+    }
+
+    [AttributeUsage(AttributeTargets.Field)]
+    public sealed class MultilineAttribute : Attribute
+    {
+        public MultilineAttribute() { }
+        public MultilineAttribute(int lines) { }
+    }
+
+    [AttributeUsage(AttributeTargets.Field)]
+    public sealed class TextAreaAttribute : Attribute
+    {
+        public TextAreaAttribute() { }
+        public TextAreaAttribute(int minLines, int maxLines) { }
+    }
+
+    /// <summary>Documentation only here: the stand-in does not add the named components.</summary>
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+    public sealed class RequireComponent : Attribute
+    {
+        public RequireComponent(Type type) { }
+        public RequireComponent(Type type, Type type2) { }
+    }
+}
