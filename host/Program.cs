@@ -19,7 +19,7 @@ public static class Program
                 return 2;
             }
         }
-        var data = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "OffshoreSafety");
+        var data = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "OffshoreSafety");
         Directory.CreateDirectory(data);
         Application.persistentDataPath = data;
         StubRuntime.Out = Console.Out;

@@ -254,7 +254,7 @@ namespace OS
                     }
                 }
                 
-                var countText = preventionButton.GetComponentInChildren<TextMeshProUGUI>();
+                var countText = preventionButton.GetComponentInChildren<TextMeshProUGUI>(true);
                 // A zero count shows an empty label instead of "0".
                 if (countPrevention == 0)
                 {
