@@ -63,22 +63,20 @@ namespace OS
 				CameraResize.transform.position = new Vector3(1.62f, CameraResize.transform.position.y, CameraResize.transform.position.z);
 				CameraResize.rect = new Rect(new Vector2(CameraResize.rect.position.x, -0.3f), CameraResize.rect.size);
 			}
-			// The reductions below are applied once.
-			if(resized) return;
-			resized = true;
 			if(BackgroundCanvasesEnabled)
 			{
 				foreach(var t in ToBeResized)
 				{
 					if(t != null) t.DOScale(Uis.DesktopReduceBy, 0f);
 				}
-				ReduceSprites(Uis.DesktopReduceBy);
+				// The reductions are applied once; the camera's place is kept every frame.
+				if(!resized) ReduceSprites(Uis.DesktopReduceBy);
 				if(CameraResize != null)
 				{
 					// Zooms out by as much as the content shrank, e.g. DesktopReduceBy 0.8 gives
 					// 1.2.
 					float orthoInc = 1f + (1f - Uis.DesktopReduceBy);
-					CameraResize.orthographicSize *= orthoInc;
+					if(!resized) CameraResize.orthographicSize *= orthoInc;
 					CameraResize.transform.position = new Vector3(1.8f, CameraResize.transform.position.y, CameraResize.transform.position.z);
 				}
 			} 
@@ -88,15 +86,16 @@ namespace OS
 				{
 					// Below 1 on screens thinner than HD, e.g. 0.5 / 0.5625 is about 0.89.
 					float ratioToHdReduce = (ScreenRatio / HD);
-					ReduceSprites(ratioToHdReduce);
+					if(!resized) ReduceSprites(ratioToHdReduce);
 					if(CameraResize != null)
 					{
-						CameraResize.orthographicSize = CameraResize.orthographicSize * (1f + (1f - ratioToHdReduce));
+						if(!resized) CameraResize.orthographicSize = CameraResize.orthographicSize * (1f + (1f - ratioToHdReduce));
 						CameraResize.transform.position = new Vector3(2.1f, CameraResize.transform.position.y, CameraResize.transform.position.z);
 						CameraResize.rect = new Rect(new Vector2(CameraResize.rect.position.x, -0.3f), CameraResize.rect.size);
 					}
 				}
 			}
+			resized = true;
 		}
 
 		private void ReduceSprites(float reduceBy)
