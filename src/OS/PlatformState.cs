@@ -507,6 +507,8 @@ namespace OS {
             LastMaritimeBeaconsMonth = ES2.Load<int>("PlatformState_" + ID + "_LastMaritimeBeaconsMonth");
             LastROVInspectionMonth = ES2.Load<int>("PlatformState_" + ID + "_LastROVInspectionMonth");
             LastCorrosionPreventionMonth = ES2.Load<int>("PlatformState_" + ID + "_LastCorrosionPreventionMonth");
+            LastSimulationMonth = ES2.Load<int>("PlatformState_" + ID + "_LastSimulationMonth");
+            LastLocalCheckMonth = ES2.Load<int>("PlatformState_" + ID + "_LastLocalCheckMonth");
             
             
             EquipSafetyLevel = (TT.FinNum) ES2.Load<int>("PlatformState_" + ID + "_EquipSafetyLevel");
@@ -554,6 +556,8 @@ namespace OS {
              ES2.Save(LastMaritimeBeaconsMonth, "PlatformState_" + ID + "_LastMaritimeBeaconsMonth");
              ES2.Save(LastROVInspectionMonth, "PlatformState_" + ID + "_LastROVInspectionMonth");
              ES2.Save(LastCorrosionPreventionMonth, "PlatformState_" + ID + "_LastCorrosionPreventionMonth");
+             ES2.Save(LastSimulationMonth, "PlatformState_" + ID + "_LastSimulationMonth");
+             ES2.Save(LastLocalCheckMonth, "PlatformState_" + ID + "_LastLocalCheckMonth");
              
              if (CurrentAccident != null) {
                 ES2.Save(CurrentAccident.Serialize(), "PlatformState_" + ID + "_CurrentAccident");
