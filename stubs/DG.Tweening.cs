@@ -10,9 +10,9 @@ namespace DG.Tweening
 {
     public delegate void TweenCallback();
 
-    public enum Ease { Unset, Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad, InCubic, OutCubic, InOutCubic, InExpo, OutExpo, InOutExpo }
+    public enum Ease { Linear, OutSine, OutQuad, OutExpo }
 
-    public enum RotateMode { Fast, FastBeyond360, WorldAxisAdd, LocalAxisAdd }
+    public enum RotateMode { Fast }
 
     public class Tween
     {
@@ -123,20 +123,8 @@ namespace DG.Tweening
             switch (ease)
             {
                 case Ease.Linear: return k;
-                case Ease.InSine: return 1 - (float)Math.Cos(k * PI / 2);
                 case Ease.OutSine: return (float)Math.Sin(k * PI / 2);
-                case Ease.InOutSine: return -((float)Math.Cos(PI * k) - 1) / 2;
-                case Ease.InQuad: return k * k;
-                case Ease.InOutQuad: return k < 0.5f ? 2 * k * k : 1 - (-2 * k + 2) * (-2 * k + 2) / 2;
-                case Ease.InCubic: return k * k * k;
-                case Ease.OutCubic: return 1 - (1 - k) * (1 - k) * (1 - k);
-                case Ease.InOutCubic: return k < 0.5f ? 4 * k * k * k : 1 - (float)Math.Pow(-2 * k + 2, 3) / 2;
-                case Ease.InExpo: return k <= 0 ? 0 : (float)Math.Pow(2, 10 * k - 10);
                 case Ease.OutExpo: return k >= 1 ? 1 : 1 - (float)Math.Pow(2, -10 * k);
-                case Ease.InOutExpo:
-                    if (k <= 0) return 0;
-                    if (k >= 1) return 1;
-                    return k < 0.5f ? (float)Math.Pow(2, 20 * k - 10) / 2 : (2 - (float)Math.Pow(2, -20 * k + 10)) / 2;
                 default: return k * (2 - k); // OutQuad, DOTween's default
             }
         }

@@ -16,7 +16,6 @@ namespace TMPro
         public Material fontMaterial
         {
             get => fontMaterialField ??= new Material { name = name + " font material" };
-            set => fontMaterialField = value;
         }
 
         public void SetText(string sourceText) => text = sourceText;

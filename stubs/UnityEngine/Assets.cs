@@ -21,13 +21,10 @@ namespace UnityEngine
                     return new TextAsset(File.ReadAllText(file)) { name = stem };
             return null;
         }
-
-        public static T Load<T>(string path) where T : Object => Load(path) as T;
     }
 
     public class TextAsset : Object
     {
-        public TextAsset() : this("") { }
         public TextAsset(string text) { this.text = text; }
         public string text { get; }
     }
@@ -50,20 +47,10 @@ namespace UnityEngine
         readonly Dictionary<int, float> floats = new Dictionary<int, float>();
         readonly Dictionary<int, Color> colors = new Dictionary<int, Color>();
 
-        public Material() { }
-
-        public Material(Material source)
-        {
-            name = source.name;
-            foreach (var kv in source.floats) floats[kv.Key] = kv.Value;
-            foreach (var kv in source.colors) colors[kv.Key] = kv.Value;
-        }
-
         public float GetFloat(string name) => GetFloat(Shader.PropertyToID(name));
         public float GetFloat(int nameID) => floats.TryGetValue(nameID, out var v) ? v : 0f;
         public void SetFloat(string name, float value) => SetFloat(Shader.PropertyToID(name), value);
         public void SetFloat(int nameID, float value) => floats[nameID] = value;
-        public Color GetColor(int nameID) => colors.TryGetValue(nameID, out var c) ? c : default;
         public void SetColor(int nameID, Color value) => colors[nameID] = value;
     }
 
@@ -82,15 +69,12 @@ namespace UnityEngine
         [NonSerialized] bool playing;
 
         public AudioClip clip { get; set; }
-        public float volume { get; set; } = 1f;
 
         public void Play()
         {
             startedAt = Time.time;
             playing = true;
         }
-
-        public void Stop() => playing = false;
 
         public bool isPlaying => playing && clip != null && Time.time - startedAt < clip.length;
     }
@@ -106,7 +90,6 @@ namespace UnityEngine
 
         public float speed { get; set; } = 1f;
         public void SetInteger(string name, int value) => integers[name] = value;
-        public int GetInteger(string name) => integers.TryGetValue(name, out var v) ? v : 0;
     }
 
     public class Camera : Behaviour

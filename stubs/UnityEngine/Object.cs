@@ -23,15 +23,11 @@ namespace UnityEngine
 
         public static bool operator !=(Object a, Object b) => !(a == b);
 
-        public static implicit operator bool(Object o) => !IsNull(o);
-
         public override bool Equals(object other) => other is Object o ? this == o : other == null && IsNull(this);
 
         public override int GetHashCode() => RuntimeHelpers.GetHashCode(this);
 
         public override string ToString() => name + " (" + GetType().FullName + ")";
-
-        public static T Instantiate<T>(T original) where T : Object => Cloner.Instantiate(original, null);
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object => Cloner.Instantiate(original, parent);
 
@@ -52,7 +48,7 @@ namespace UnityEngine
         public static ScriptableObject CreateInstance(Type type) => (ScriptableObject)Activator.CreateInstance(type, true);
     }
 
-    public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
+    public enum FontStyle { Bold }
 
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class SerializeField : Attribute { }
@@ -60,29 +56,19 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
     public sealed class HeaderAttribute : Attribute
     {
-        public readonly string header;
-        public HeaderAttribute(string header) { this.header = header; }
+        public HeaderAttribute(string header) { }
     }
 
     [AttributeUsage(AttributeTargets.Field)]
-    public sealed class MultilineAttribute : Attribute
-    {
-        public MultilineAttribute() { }
-        public MultilineAttribute(int lines) { }
-    }
+    public sealed class MultilineAttribute : Attribute { }
 
     [AttributeUsage(AttributeTargets.Field)]
-    public sealed class TextAreaAttribute : Attribute
-    {
-        public TextAreaAttribute() { }
-        public TextAreaAttribute(int minLines, int maxLines) { }
-    }
+    public sealed class TextAreaAttribute : Attribute { }
 
     /// <summary>Documentation only here: the stand-in does not add the named components.</summary>
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
         public RequireComponent(Type type) { }
-        public RequireComponent(Type type, Type type2) { }
     }
 }

@@ -253,12 +253,11 @@ namespace UnityEngine
     public static class Input
     {
         static Vector3 pendingPosition, position;
-        static bool pendingPressed, pressed, down, up;
+        static bool pendingPressed, pressed, down;
 
         public static Vector3 mousePosition => position;
         public static bool GetMouseButton(int button) => button == 0 && pressed;
         public static bool GetMouseButtonDown(int button) => button == 0 && down;
-        public static bool GetMouseButtonUp(int button) => button == 0 && up;
 
         internal static void SetPending(Vector3 p, bool isPressed) { pendingPosition = p; pendingPressed = isPressed; }
 
@@ -268,13 +267,12 @@ namespace UnityEngine
             pressed = pendingPressed;
             position = pendingPosition;
             down = pressed && !was;
-            up = !pressed && was;
         }
 
         internal static void ResetState()
         {
             pendingPosition = position = Vector3.zero;
-            pendingPressed = pressed = down = up = false;
+            pendingPressed = pressed = down = false;
         }
     }
 
@@ -309,8 +307,5 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => StubRuntime.Out.WriteLine(message?.ToString() ?? "Null");
-        public static void LogWarning(object message) => Log(message);
-        public static void LogError(object message) => Log(message);
-        public static void LogException(Exception exception) => StubRuntime.LogException(exception);
     }
 }

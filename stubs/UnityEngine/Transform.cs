@@ -1,12 +1,11 @@
 // Stand-in for Unity's Transform and RectTransform: a parent/child tree with local position, scale
 // and rotation; world position = parent's position + parent's scale * localPosition (rotation is
 // not applied to positions). A RectTransform's anchoredPosition is its local x, y.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform parentT;
         internal readonly List<Transform> children = new List<Transform>();
@@ -37,7 +36,7 @@ namespace UnityEngine
             set => localRotation = parentT is null ? value : Quaternion.Euler(value.eulerAngles - parentT.rotation.eulerAngles);
         }
 
-        public Transform parent { get => parentT; set => SetParent(value, true); }
+        public Transform parent => parentT;
 
         public Transform root
         {
@@ -52,10 +51,6 @@ namespace UnityEngine
         public int childCount => children.Count;
 
         public Transform GetChild(int index) => children[index];
-
-        public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
-
-        public void SetParent(Transform p) => SetParent(p, true);
 
         /// <summary>An object that becomes active in the hierarchy this way gets its pending Awake calls.</summary>
         public void SetParent(Transform p, bool worldPositionStays)

@@ -10,8 +10,6 @@ namespace UnityEngine
     public class WWWForm
     {
         internal readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
-
-        public void AddField(string fieldName, string value) => fields.Add(new KeyValuePair<string, string>(fieldName, value));
     }
 
     public class WWW
@@ -19,12 +17,9 @@ namespace UnityEngine
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
         volatile bool done;
 
-        public WWW(string url) : this(url, null) { }
-
         /// <summary>GET without a form, POST with one.</summary>
         public WWW(string url, WWWForm form)
         {
-            this.url = url;
             Task.Run(async () =>
             {
                 try
@@ -44,7 +39,6 @@ namespace UnityEngine
             });
         }
 
-        public string url { get; }
         public bool isDone => done;
         public string error { get; private set; }
         public string text { get; private set; } = "";
