@@ -23,7 +23,7 @@ public static class Program
         Directory.CreateDirectory(data);
         Application.persistentDataPath = data;
         StubRuntime.Out = Console.Out;
-        var game = new Game(width, height);
+        var game = new Game(width, height, Environment.TickCount);
         string line;
         while (!StubRuntime.QuitRequested && (line = Console.ReadLine()) != null)
         {
