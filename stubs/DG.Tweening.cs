@@ -38,16 +38,8 @@ namespace DG.Tweening
     {
         static readonly List<Tween> tweens = new List<Tween>();
 
-        public static Tween To(Func<float> getter, Action<float> setter, float endValue, float duration)
-        {
-            float from = 0;
-            return Add(new Tween
-            {
-                duration = duration,
-                start = () => from = getter(),
-                apply = k => setter(from + (endValue - from) * k),
-            }, null);
-        }
+        public static Tween To(Func<float> getter, Action<float> setter, float endValue, float duration) =>
+            ShortcutExtensions.Float(null, getter, setter, endValue, duration);
 
         /// <summary>Drops every tween without completing it.</summary>
         public static int KillAll(bool complete = false)
@@ -138,7 +130,7 @@ namespace DG.Tweening
 
     public static class ShortcutExtensions
     {
-        static Tween Float(UnityEngine.Object target, Func<float> get, Action<float> set, float end, float duration)
+        internal static Tween Float(UnityEngine.Object target, Func<float> get, Action<float> set, float end, float duration)
         {
             float from = 0;
             return DOTween.Add(new Tween

@@ -1,5 +1,6 @@
 // Stand-in for Easy Save 2 (ES2): values persist as JSON in one file under
-// Application.persistentDataPath, re-read when the file changes, so a new process sees them.
+// Application.persistentDataPath, read once per folder (and again after StubRuntime.Reset), so a
+// new process sees them.
 // Loading a missing key throws, as ES2 does.
 using System;
 using System.Collections.Generic;
@@ -12,7 +13,6 @@ public static class ES2
     const string FileName = "ES2.json";
     static Dictionary<string, string> data;
     static string loadedPath;
-    static DateTime loadedStamp;
 
     static string FilePath => Path.Combine(Application.persistentDataPath, FileName);
 
@@ -21,14 +21,12 @@ public static class ES2
         get
         {
             var path = FilePath;
-            var stamp = File.Exists(path) ? File.GetLastWriteTimeUtc(path) : DateTime.MinValue;
-            if (data == null || loadedPath != path || loadedStamp != stamp)
+            if (data == null || loadedPath != path)
             {
-                data = stamp == DateTime.MinValue
-                    ? new Dictionary<string, string>()
-                    : JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(path));
+                data = File.Exists(path)
+                    ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(path))
+                    : new Dictionary<string, string>();
                 loadedPath = path;
-                loadedStamp = stamp;
             }
             return data;
         }
@@ -38,7 +36,6 @@ public static class ES2
     {
         Directory.CreateDirectory(Application.persistentDataPath);
         File.WriteAllText(FilePath, JsonSerializer.Serialize(data));
-        loadedStamp = File.GetLastWriteTimeUtc(FilePath);
     }
 
     static void Put(string key, string json)

@@ -52,11 +52,8 @@ namespace ZENROZA
         /// </summary>
         public static GameObject FindGameObjectChildWithTag(this GameObject parent, string tag)
         {
-            foreach (var t in parent.GetComponentsInChildren<Transform>(true))
-            {
-                if (t != parent.transform && t.gameObject.tag == tag) return t.gameObject;
-            }
-            return null;
+            var found = FindGameObjectsChildrenWithTag(parent, tag);
+            return found.Count > 0 ? found[0] : null;
         }
 
         public static List<GameObject> FindGameObjectsChildrenWithTag(this GameObject parent, string tag)
