@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Reflection.Emit;
@@ -54,20 +53,9 @@ public class Game
         method.Invoke(null, null);
     }
 
-    public string Run(string line)
+    public void Run(string line)
     {
-        var old = StubRuntime.Out;
-        var captured = new StringWriter();
-        StubRuntime.Out = new Tee(old, captured);
-        try
-        {
-            Execute(line ?? "");
-        }
-        finally
-        {
-            StubRuntime.Out = old;
-        }
-        return captured.ToString();
+        Execute(line ?? "");
     }
 
     void Execute(string line)
@@ -211,15 +199,4 @@ public class Game
     }
 
     static string Path(Transform t) => t.parent == null ? t.name : Path(t.parent) + "/" + t.name;
-
-    class Tee : TextWriter
-    {
-        readonly TextWriter a, b;
-        public Tee(TextWriter a, TextWriter b) { this.a = a; this.b = b; }
-        public override Encoding Encoding => Encoding.UTF8;
-        public override void Write(char value) { a?.Write(value); b.Write(value); }
-        public override void Write(string value) { a?.Write(value); b.Write(value); }
-        public override void WriteLine(string value) { a?.WriteLine(value); b.WriteLine(value); }
-        public override void Flush() { a?.Flush(); b.Flush(); }
-    }
 }

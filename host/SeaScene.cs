@@ -31,7 +31,6 @@ public static class SeaScene
         var cameraObject = Obj("MainCamera");
         cameraObject.tag = "MainCamera";
         var camera = cameraObject.AddComponent<Camera>();
-        camera.orthographic = true;
         camera.orthographicSize = cg.DefaultCameraSize;
         camera.transform.position = new Vector3(0, 0, -10);
         cameraObject.AddComponent<FollowCamera>();
@@ -86,6 +85,7 @@ public static class SeaScene
         winLose.WonLayer = Panel("WonLayer", panel, false);
         winLose.Text = Label("Text", panel);
         winLose.Debugger = Label("Debugger", panel);
+        winLose.Debugger.gameObject.SetActive(false);
     }
 
     static RectTransform Blur(string name, Transform parent)

@@ -178,8 +178,8 @@ public class AircraftCommander : MonoBehaviour
                 case State.RETURNING:
                     {
                         AirState = State.COMPLETING;
-                        // Always exits 5 units leftward over 4 seconds, whichever side it entered.
-                        transform.DOMoveX(transform.position.x - 5, 4).OnComplete(() =>
+                        // Exits 5 units further toward its entry side (x 0 is the left edge) over 4 seconds.
+                        transform.DOMoveX(transform.position.x + (start.X == 0 ? -5 : 5), 4).OnComplete(() =>
                                 {
                                     ShipAndAircraftManager.I.AircraftMissionCompleted(target, this);
                                 });

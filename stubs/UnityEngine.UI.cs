@@ -18,16 +18,9 @@ namespace UnityEngine.UI
 
     public class Image : Graphic
     {
-        Sprite overrideSpriteField;
-
         public Sprite sprite { get; set; }
 
-        /// <summary>Falls back to sprite when no override is set.</summary>
-        public Sprite overrideSprite
-        {
-            get => overrideSpriteField != null ? overrideSpriteField : sprite;
-            set => overrideSpriteField = value;
-        }
+        public Sprite overrideSprite { get; set; }
     }
 
     public class Button : MonoBehaviour

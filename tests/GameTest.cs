@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
 using Host;
 using UnityEngine;
 using Xunit;
@@ -25,8 +24,8 @@ public abstract class GameTest : IDisposable
         Game = new Game();
     }
 
-    /// <summary>Runs host commands and returns what they printed.</summary>
-    protected string Run(params string[] lines) => string.Concat(lines.Select(Game.Run));
+    /// <summary>Runs host commands.</summary>
+    protected void Run(params string[] lines) => Array.ForEach(lines, Game.Run);
 
     /// <summary>Picks English, starts a new game past the tutorial and waits until the sea is set up.</summary>
     protected void StartNewGame(bool easy = false)

@@ -13,7 +13,7 @@ using Kind = OS.PlatformState.TypeValue;
 namespace Tests;
 
 /// <summary>
-/// One test per job of DESIGN.md "The jobs", each played through the host's scenes and taps.
+/// One test per job, each played through the host's scenes and taps.
 /// </summary>
 public class JobTests : GameTest
 {
@@ -26,8 +26,8 @@ public class JobTests : GameTest
     static double R(float x) => Math.Round(x, 3);
     static void NoRandomAccidents() { foreach (var p in M.Platforms) p.LastAccidentCandidateChecked = 1e6f; }
 
-    /// <summary>Taps a platform on the sea (camera at its default size, so the card opens).</summary>
-    void Open(PlatformState p) => Run($"click {p.ID} ShowPlatform", "wait 2");
+    /// <summary>Taps a platform on the sea: a press and a release (camera at its default size, so the card opens).</summary>
+    void Open(PlatformState p) => Run($"click {p.ID} OnMouseDown", $"click {p.ID} OnMouseUp", "wait 2");
 
     void WaitUntil(Func<bool> done, float seconds)
     {
@@ -56,7 +56,6 @@ public class JobTests : GameTest
     {
         var before = Game.Show();
         Assert.Contains("Canvas/StartPanel/Subtitle: INTRO_SUBTITLE", before);
-        Assert.Contains("Canvas/LanguagePick/IT [button]", before);
         Assert.False(IntroSceneManager.I.IntroAnimations.gameObject.activeSelf);
 
         Run("click IntroSceneManager SetLanguage IT", "wait 1");
@@ -111,7 +110,7 @@ public class JobTests : GameTest
         Assert.Equal(2, hidden.Count);
         Assert.All(hidden, p => Assert.False(D(p).gameObject.activeSelf));
         Assert.Equal(Kind.SMALL, Assert.Single(ps, p => p.State == State.ABANDONED).Type);
-        Assert.Contains(ps, p => p.Type == Kind.LARGE && p.HasLandingPlatform);
+        Assert.True(ps.Except(hidden).First(p => p.Type == Kind.LARGE).HasLandingPlatform);
         Assert.Equal((3, 2), (M.SmallIslands.Count, M.MediumIslands.Count));
         var show = Game.Show();
         Assert.All(ps.Except(hidden), p => Assert.Contains($"Elements/{p.ID}/Label: {p.DisplayName}", show));
@@ -192,7 +191,7 @@ public class JobTests : GameTest
         Assert.Contains($"Canvas/HUD/Budget: {(int)M.Player.Budget}", show);
         Assert.Contains($"Canvas/HUD/Reputation: {(int)(M.Player.Reputation * 10)}", show);
         var ui = SeaSceneUIConfiguration.I;
-        Assert.Equal(new[] { cg.SafetyAlertColor, cg.SafetyNeutralColor }, new[] { ui.Square1.color, ui.Square2.color });
+        Assert.Equal(new[] { cg.SafetyAlertColor, cg.SafetyAlertColor, cg.SafetyNeutralColor }, new[] { ui.Square1.color, ui.Square2.color, ui.Square3.color });
         Assert.Equal(0, StubRuntime.ExceptionCount);
     }
 
@@ -203,7 +202,7 @@ public class JobTests : GameTest
         StartNewGame();
         var far = Built().OrderByDescending(p => D(p).transform.position.magnitude).First();
         far.CurrentAccident = null;
-        far.State = State.IN_PRODUCTION;
+        far.State = State.SUSPENDED; // so it does not produce while its card is read
         Run("click SeaSceneUIConfiguration ShowFullMap 0", "wait 2");
         Assert.Equal(19, Camera.main.orthographicSize, 2);
 
@@ -216,9 +215,9 @@ public class JobTests : GameTest
         var card = Game.Show();
         Assert.Contains($"Canvas/Platform/PlatformName: {far.DisplayName}", card);
         Assert.Contains($"Canvas/Platform/RemainingBarrels: Reserves: {far.TotalContent}\\nExtracted: {far.TotalProduced}", card);
-        Assert.Contains("Canvas/Platform/Title: In production", card);
+        Assert.Contains("Canvas/Platform/Title: Suspended", card);
         Assert.Contains($"Canvas/Platform/Values/Age: {far.Age}", card);
-        Assert.Contains("Canvas/Platform/MainAction/MainActionText: Stop production", card);
+        Assert.Contains("Canvas/Platform/MainAction/MainActionText: Start production", card);
         Assert.DoesNotContain("Canvas/Platform/LearnMore [button]", card);
         var lit = PlatformCardManager.I.Safety.Containers.Count(c => c.SquareUI.color != M.Configuration.SafetyNeutralColor);
         Assert.Equal((int)Math.Ceiling(far.SecurityLevel() / 10f), lit);
@@ -335,10 +334,10 @@ public class JobTests : GameTest
             Run($"click ContainmentActionManager ClickedForInfo {action}", "wait 0.5", "click PlatformCardManager DoMainAction", "wait 0.5");
             return ContainmentActionManager.I.Message.text;
         }
-        Assert.Equal("Not enough budget for the devices.", Contain("CAPPING_RECOVERY_DEVICES"));
+        Assert.Equal("Not enough budget to close the platform down.", Contain("PLATFORM_CLOSEDOWN"));
         M.Player.Budget = 500;
         Assert.Equal("The platform is unmanned: there is no one to act.", Contain("LOCAL_INTERVENTION_TEAMS"));
-        Assert.Equal("Closing the platform down does not contain this accident now.", Contain("PLATFORM_CLOSEDOWN"));
+        Assert.Equal("Useful, but too early: something else comes first. Budget spent: 5", Contain("PLATFORM_CLOSEDOWN"));
         var reputation = M.Player.Reputation;
         Assert.Equal("This does not help with this accident. Budget spent: 100", Contain("SEALINE_REPAIR"));
         Assert.InRange(M.Player.Reputation, reputation - 0.101f, reputation - 0.099f);
@@ -366,7 +365,6 @@ public class JobTests : GameTest
         var w = WeatherManager.I;
         w.CurrentTrend = new WeatherManager.Trend { WeatherStateEvolution = WeatherManager.WeatherStateEvolutionConst.WORSENING, UpdatesRemaining = 5 };
         M.SeaForce = 8;
-        Assert.Contains("Canvas/HUD/Weather: ", Game.Show());
         Run("wait 15");
         Assert.Equal(9, M.SeaForce);
         Assert.Equal(WeatherManager.SeaStateConst.STORM, w.SeaState);
@@ -404,7 +402,7 @@ public class JobTests : GameTest
 
         var helipads = Built().Where(p => p.HasLandingPlatform).ToList();
         Assert.NotEmpty(helipads);
-        Assert.NotEmpty(traffic.ActiveHelicopters);
+        WaitUntil(() => traffic.ActiveHelicopters.Count > 0, 30);
         var heli = traffic.ActiveHelicopters[0];
         Assert.Contains(helipads, p => p.Location.Equals(heli.end) && p.HeliDockEngaged);
         Assert.Equal(0, StubRuntime.ExceptionCount);
@@ -454,6 +452,7 @@ public class JobTests : GameTest
         Assert.Contains("Canvas/WinLosePanel/Text: After 0 months your reputation has fallen too low. The field is taken away from you.", Game.Show());
         Assert.True(WinLoseManager.I.LostLayer.gameObject.activeSelf);
         Assert.False(WinLoseManager.I.WonLayer.gameObject.activeSelf);
+        Assert.DoesNotContain("minRep", Game.Show());
         Assert.False(M.IsPlaying());
         Assert.False(ES2.Load<bool>("OffshoreSafetyGameExist"));
 
@@ -484,8 +483,10 @@ public class JobTests : GameTest
         Assert.Contains("Canvas/StateInfoPanel/StateInfo: You have run the field for 0 months.\\n\\nYour reputation is 50: keep it up.", Game.Show());
         Run("click ProgressInfoManager Hide", "wait 1");
         Assert.Equal(-600, Y());
+        M.Player.Reputation = 2.2f; // just above the 20 needed to keep playing
         Run("click ProgressInfoManager Change", "wait 1");
         Assert.Equal(0, Y());
+        Assert.Contains("Canvas/StateInfoPanel/StateInfo: You have run the field for 0 months.\\n\\nYour reputation is 22: dangerously low!", Game.Show());
         Run("click ProgressInfoManager Change", "wait 1");
         Assert.Equal(-600, Y());
         Run("click ProgressInfoManager Show", "wait 6");

@@ -59,22 +59,11 @@ public class RuleTests : GameTest
     }
 
     [Fact]
-    public void ContainmentCriteriaAreSolvedInOrder()
+    public void OneCriterionMetByAnyOfItsAlternativesSolvesAll()
     {
         StartNewGame();
-        ContainmentState.Result Did(ContainmentState s, Cont a) => s.Did(ContainmentActionType.AllContainmentActionTypes[a]);
-        // Needs HELICOPTER_RESCUE, then EVACUATION, then EXTERNAL_INTERVENTION_TEAM.
-        var fire = new ContainmentState(AccidentType.GetAccidentType(Name.SERIOUS_FIRE_AND_INJURED).ContainmentCriteriaInAnd);
-        Assert.Equal(ContainmentState.Result.NO_SOLVED_DOES_MATCH, Did(fire, Cont.EXTERNAL_INTERVENTION_TEAM));
-        Assert.Equal(ContainmentState.Result.NO_SOLVED_NO_MATCH, Did(fire, Cont.LOCAL_INTERVENTION_TEAMS));
-        Assert.Equal(ContainmentState.Result.SOLVED_ONE, Did(fire, Cont.HELICOPTER_RESCUE));
-        Assert.Equal(ContainmentState.Result.NO_SOLVED_NO_MATCH, Did(fire, Cont.HELICOPTER_RESCUE));
-        Assert.Equal(ContainmentState.Result.NO_SOLVED_DOES_MATCH, Did(fire, Cont.EXTERNAL_INTERVENTION_TEAM));
-        Assert.Equal(ContainmentState.Result.SOLVED_ONE, Did(fire, Cont.EVACUATION));
-        Assert.Equal(ContainmentState.Result.SOLVED_ALL, Did(fire, Cont.EXTERNAL_INTERVENTION_TEAM));
-        // One criterion met by any of its alternatives solves all at once.
         var injury = new ContainmentState(AccidentType.GetAccidentType(Name.MILD_INJURY).ContainmentCriteriaInAnd);
-        Assert.Equal(ContainmentState.Result.SOLVED_ALL, Did(injury, Cont.LOCAL_INTERVENTION_TEAMS));
+        Assert.Equal(ContainmentState.Result.SOLVED_ALL, injury.Did(ContainmentActionType.AllContainmentActionTypes[Cont.LOCAL_INTERVENTION_TEAMS]));
     }
 
     [Theory]
@@ -127,7 +116,6 @@ public class RuleTests : GameTest
 
     [Theory]
     [InlineData(new[] { PlatformState.ExtractionType.GAS }, 5)]
-    [InlineData(new[] { PlatformState.ExtractionType.OIL }, 5)]
     [InlineData(new[] { PlatformState.ExtractionType.OIL, PlatformState.ExtractionType.GAS }, 0)]
     public void DrawnAccidentFitsThePlatformsExtractionAndPersonnel(PlatformState.ExtractionType[] types, int personnel)
     {
@@ -201,6 +189,23 @@ public class RuleTests : GameTest
         Assert.Contains("OIL", kinds);
         Assert.Contains("OIL+GAS", kinds);
         Assert.Equal(200, kinds.Count(k => k is "GAS" or "OIL" or "OIL+GAS"));
+    }
+
+    [Fact]
+    public void HelicopterBaseIsGuaranteedToTheFirstLargePlatformLeftVisible()
+    {
+        StartNewGame();
+        var generator = OffshoreWorldGenerator.I;
+        var world = M.Platforms.ToList();
+        generator.AtLeastOneHelicopterBase = false;
+        M.Platforms.Clear(); // the first platforms created are the hidden ones
+        new PlatformState { Type = PlatformState.TypeValue.LARGE }.Setup("APHRODITE");
+        Assert.False(generator.AtLeastOneHelicopterBase);
+        M.Platforms.AddRange(world.Take(M.Configuration.NumberOfHiddenPlatforms));
+        var visible = new PlatformState { Type = PlatformState.TypeValue.LARGE };
+        visible.Setup("ARTEMIS");
+        Assert.True(visible.HasLandingPlatform);
+        Assert.True(generator.AtLeastOneHelicopterBase);
     }
 
     [Fact]

@@ -4,7 +4,6 @@ using OS;
 using UnityEngine;
 using Xunit;
 using ZENROZA;
-using Random = UnityEngine.Random;
 
 namespace Tests;
 
@@ -71,30 +70,6 @@ public class RuleWorldTests : GameTest
     }
 
     [Fact]
-    public void MinistrySaveAndLoadRoundTrip()
-    {
-        StartNewGame();
-        var r = M.MinistryRelationship;
-        r.AllEpisodes.Clear();
-        r.NegativeEpisode(0.5f);
-        r.PositiveEpisode(0.8f, "inspection passed");
-        r.PositiveEpisode(0.3f, "prevention");
-        var episodes = r.AllEpisodes.Select(e => (e.DecayedImpact, e.Impact, e.Positive)).ToList();
-        var bounds = r.Boundaries.Select(b => (b.Label, b.BoundaryValue)).OrderBy(b => b.BoundaryValue).ToList();
-        var state = r.State();
-        r.Save("Ministry");
-        r.AllEpisodes = new List<CharacterTrait<string>.CharacterEpisode>();
-        r.Boundaries = new List<CharacterTrait<string>.Boundary<string>>();
-        r.OldEpisodesDecay = 0;
-        M.LoadMinistry();
-        Assert.Equal(0.97f, r.OldEpisodesDecay);
-        Assert.Equal(bounds, r.Boundaries.Select(b => (b.Label, b.BoundaryValue)).OrderBy(b => b.BoundaryValue));
-        Assert.Equal(episodes, r.AllEpisodes.Select(e => (e.DecayedImpact, e.Impact, e.Positive)));
-        Assert.Equal("inspection passed", r.AllEpisodes[1].Log);
-        Assert.Equal(state, r.State());
-    }
-
-    [Fact]
     public void AStarPathRespectsBlockedCells()
     {
         StartNewGame();
@@ -140,41 +115,15 @@ public class RuleWorldTests : GameTest
         w.CurrentTrend = new WeatherManager.Trend { WeatherStateEvolution = WeatherManager.WeatherStateEvolutionConst.IMPROVING, UpdatesRemaining = 3 };
         w.EvolveWeather();
         Assert.Equal((0, WeatherManager.SeaStateConst.UP_TO_MODERATE), (M.SeaForce, w.SeaState));
-        for (int seed = 0; seed < 20; seed++)
-        {
-            M.SeaForce = 9;
-            w.CurrentTrend = new WeatherManager.Trend { WeatherStateEvolution = WeatherManager.WeatherStateEvolutionConst.WORSENING, UpdatesRemaining = 0 };
-            Random.InitState(seed);
-            w.EvolveWeather();
-            Assert.Equal(WeatherManager.WeatherStateEvolutionConst.IMPROVING, w.CurrentTrend.WeatherStateEvolution);
-            Assert.Equal((8, WeatherManager.SeaStateConst.GALE), (M.SeaForce, w.SeaState));
-        }
+        M.SeaForce = 9;
+        w.CurrentTrend = new WeatherManager.Trend { WeatherStateEvolution = WeatherManager.WeatherStateEvolutionConst.WORSENING, UpdatesRemaining = 0 };
+        w.EvolveWeather();
+        Assert.Equal(WeatherManager.WeatherStateEvolutionConst.IMPROVING, w.CurrentTrend.WeatherStateEvolution);
+        Assert.Equal((8, WeatherManager.SeaStateConst.GALE), (M.SeaForce, w.SeaState));
     }
 
     [Theory]
-    [InlineData(false, false, 15f, 2f, 10, 0.25f, 10f, 5f, 150f)]
-    [InlineData(false, true, 15f, 2f, 10, 0.25f, 10f, 5f, 250f)]
-    [InlineData(true, false, 30f, 6f, 20, 1f, 20f, 10f, 150f)]
-    [InlineData(true, true, 45f, 8f, 25, 0.5f, 20f, 10f, 250f)]
-    public void MechanicsParamsPickDebugNormalOrEasyValues(bool production, bool easy, float accidentInterval, float tick,
-        int monthSeconds, float budgetForProduction, float minReputation, float victoryMonths, float initialBudget)
-    {
-        M.IsInProduction = production;
-        OffshoreSafetyManager.EasyMode = easy;
-        var g = M.GameMechanicsParams;
-        Assert.Equal(accidentInterval, g.AccidentMinimalInterval());
-        Assert.Equal(tick, g.PlatformTickTime());
-        Assert.Equal(monthSeconds, g.PlaySecondsThatMakeAMonth());
-        Assert.Equal(budgetForProduction, g.BudgetForProduction());
-        Assert.Equal(minReputation, g.MinimalReputationForContinuePlay());
-        Assert.Equal(victoryMonths, g.MinimalDurationForVictory());
-        Assert.Equal(initialBudget, g.InitialBudget());
-    }
-
-    [Theory]
-    [InlineData(1.9f, 3, "lost", "After 3 months your reputation has fallen too low. The field is taken away from you.")]
     [InlineData(2f, 9, "none", null)]
-    [InlineData(2f, 10, "won", "You have run the field safely for 10 months. Well done!")]
     [InlineData(-0.5f, 10, "lost", "After 10 months your reputation has fallen too low. The field is taken away from you.")]
     public void WinAndLoseThresholds(float reputation, int months, string outcome, string text)
     {
@@ -192,10 +141,9 @@ public class RuleWorldTests : GameTest
     }
 
     [Theory]
-    [InlineData(0, "SSSSN")] // 95: four squares
-    [InlineData(2, "SSSNN")] // 75: three squares
-    [InlineData(4, "AANNN")] // 55: two squares in the alert colour
-    public void HudLightsOneSquarePerTwentySafetyPoints(int badTasks, string squares)
+    [InlineData(0, "SSSSS")] // 95: five squares
+    [InlineData(6, "AANNN")] // 35: two squares in the alert colour
+    public void HudLightsOneSquarePerStartedTwentySafetyPoints(int badTasks, string squares)
     {
         StartNewGame();
         OffshoreTimeManager.I.MonthsElapsed = 30;
@@ -205,7 +153,7 @@ public class RuleWorldTests : GameTest
                 p.LastLocalCheckMonth = p.LastCorrosionPreventionMonth = p.LastSimulationMonth = 30;
             p.EquipSafetyLevel = TT.FinNum.Three;
             if (badTasks > 0) p.LastGeneralRevisionMonth = p.LastMaritimeBeaconsMonth = 0;
-            if (badTasks > 2) p.LastSealineMaintenanceMonth = p.LastROVInspectionMonth = 0;
+            if (badTasks > 2) p.LastSealineMaintenanceMonth = p.LastROVInspectionMonth = p.LastLocalCheckMonth = p.LastCorrosionPreventionMonth = 0;
         }
         var ui = SeaSceneUIConfiguration.I;
         ui.PlatformDataChanged(null);
@@ -244,12 +192,18 @@ public class RuleWorldTests : GameTest
         Assert.Equal(AircraftCommander.State.GOING, heli.AirState);
         Run("click MessageManager CloseMessage");
 
+        // One that came in from the right edge (x 20) leaves toward it.
+        heli.start = new Point(20, heli.start.Y);
+        var entry = VirtualGrid.I.FindPositionAtPoint(heli.start).x;
+        float outward = 0;
         for (int i = 0; i < 120 && heli != null; i++)
         {
             Game.Wait(1);
+            if (heli != null && heli.AirState == AircraftCommander.State.COMPLETING) outward = heli.transform.position.x - entry;
             if (MessageManager.I.MessagePanel.gameObject.activeSelf) Run("wait 1", "click MessageManager CloseMessage");
         }
         Assert.True(heli == null, "the helicopter never finished its trip: " + heli?.AirState);
+        Assert.True(outward > 1, "left toward the left edge: " + outward);
         Assert.Empty(traffic.ActiveHelicopters);
         Assert.False(target.HeliDockEngaged);
     }

@@ -511,12 +511,10 @@ namespace OS {
         void DoClosedown()
         {
             ContainmentActionType cat = ContainmentActionType.AllContainmentActionTypes[FocusedContainment];
-            // Arguments are passed in a different order here: null is the no-budget message and
-            // the closedown text is the unsolved comment. With too little budget the message
-            // becomes null, and the SHUTDOWN state is set only through the success callback.
-            DefaultAttemptSolveManagement(cat, null, () => {
+            // The SHUTDOWN state is set only through the success callback.
+            DefaultAttemptSolveManagement(cat, I18n.T("ACC_PLATFORM_CLOSEDOWN_IMPOSSIBLE"), () => {
                 PlatformCardManager.I.FocusedPlatform.State = PlatformState.StateValue.SHUTDOWN;
-            }, I18n.T("ACC_PLATFORM_CLOSEDOWN_IMPOSSIBLE"));
+            });
             SecondaryAction.gameObject.SetActive(false);
         }
 

@@ -147,9 +147,10 @@ namespace OS {
                 case TypeValue.LARGE:
                     HydrocarbonProductionFactor = TT.FinNum.Three;
                     Personnel = Random.Range(10, 20);
-                    // The first large platform set up always gets a landing platform, so the world
-                    // has at least one helicopter base.
-                    if(OffshoreWorldGenerator.I.AtLeastOneHelicopterBase) {
+                    // The first large platform set up that stays visible (the generator hides the
+                    // first ones created) always gets a landing platform, so the world has at least
+                    // one helicopter base.
+                    if(OffshoreWorldGenerator.I.AtLeastOneHelicopterBase || OffshoreSafetyManager.I.Platforms.Count < OffshoreSafetyManager.I.Configuration.NumberOfHiddenPlatforms) {
                             HasLandingPlatform = TT.BoolRND();
                     } else {
                         HasLandingPlatform = true;

@@ -28,9 +28,9 @@ namespace OS {
 
             Debug.Log("show");
             string playerState = "";
-            // The reputation is called low when it lies within 3 of the minimum needed to keep
-            // playing, whether above or below it.
-            if (Mathf.Abs(OffshoreSafetyManager.I.Player.Reputation - OffshoreSafetyManager.I.GameMechanicsParams.MinimalReputationForContinuePlay()) < 3) {
+            // The reputation (times ten, as WinLoseManager compares it) is called low when it lies
+            // within 3 of the minimum needed to keep playing, whether above or below it.
+            if (Mathf.Abs(OffshoreSafetyManager.I.Player.Reputation*10 - OffshoreSafetyManager.I.GameMechanicsParams.MinimalReputationForContinuePlay()) < 3) {
                 // Reputation is shown times ten as an integer, e.g. 4.27 shows "42".
                 playerState = I18n.T("FEEDBACK_LOW_REP", ((int)(OffshoreSafetyManager.I.Player.Reputation*10)).ToString());
             } else {

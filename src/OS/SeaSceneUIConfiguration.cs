@@ -187,9 +187,9 @@ namespace OS {
             // by zero.
             var avgSafety = safety/OffshoreSafetyManager.I.Platforms.Count;
 
-            // UpdateSafety takes levels 1 to 5: one square for each 20 points, so an average
-            // below 60 shows the alert colour.
-            UpdateSafety(avgSafety / 20);
+            // UpdateSafety takes levels 1 to 5: one square for each started 20 points, so an
+            // average of 40 or below shows the alert colour.
+            UpdateSafety((avgSafety + 19) / 20);
            
             if (whatever != null) {
                 if (whatever.CurrentAccident != null) {

@@ -94,7 +94,6 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public bool orthographic { get; set; }
         public float orthographicSize { get; set; } = 5f;
         public Rect rect { get; set; } = new Rect(0, 0, 1, 1);
 
