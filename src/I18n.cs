@@ -78,18 +78,15 @@ public class I18n
 
 	public static System.Collections.IEnumerator DownloadCSVCoroutine(string docId, bool saveAsset, string sheetId = null)
 	{
-		// Set at once, so T may be called before the download finishes and LangKeyValue is null.
-		Setupped = true;
-
 		string url = "https://docs.google.com/spreadsheets/d/" + docId + "/export?format=csv";
 
 
 		if (!string.IsNullOrEmpty(sheetId))
-			url += "&sheet ={" + sheetId + "}";
+			url += "&gid=" + sheetId;
 
 		var form = new WWWForm();
 
-		WWW download = new WWW(url, form);
+		using WWW download = new WWW(url, form);
 
 		yield return download;
 
@@ -100,6 +97,7 @@ public class I18n
 		}
 
 		LoadCSVText(download.text);
+		Setupped = true;
 
 		if(saveAsset) {
 			// Writes into the project's Assets folder, a path that exists only when run in the

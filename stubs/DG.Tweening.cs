@@ -1,6 +1,7 @@
 // Stand-in for DOTween (DG.Tweening): tweens advance with StubRuntime.Frame's dt, interpolate with
-// the named ease, repeat their loops and call OnComplete after the last one; a tween whose target
-// was destroyed is dropped silently. Includes DOVirtual.DelayedCall and the shortcuts the game uses.
+// the named ease, repeat their loops (Yoyo ones back and forth) and call OnComplete after the last one;
+// a tween whose target was destroyed is dropped silently. Includes DOVirtual.DelayedCall and the
+// shortcuts the game uses.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -14,12 +15,15 @@ namespace DG.Tweening
 
     public enum RotateMode { Fast }
 
+    public enum LoopType { Restart, Yoyo }
+
     public class Tween
     {
         internal UnityEngine.Object target;
         internal bool hasTarget;
         internal float duration, elapsed;
         internal int loops = 1, loopsDone;
+        internal LoopType loopType;
         internal Ease ease = Ease.OutQuad;
         internal Action start;
         internal Action<float> apply;
@@ -30,8 +34,11 @@ namespace DG.Tweening
         public Tween OnComplete(TweenCallback action) { onComplete = action; return this; }
         public Tween SetEase(Ease ease) { this.ease = ease; return this; }
 
-        /// <summary>-1 repeats for ever.</summary>
-        public Tween SetLoops(int loops) { this.loops = loops; return this; }
+        /// <summary>-1 repeats for ever; a Yoyo loop runs back from the end to the start.</summary>
+        public Tween SetLoops(int loops, LoopType loopType = LoopType.Restart) { this.loops = loops; this.loopType = loopType; return this; }
+
+        /// <summary>Drops the tween without completing it.</summary>
+        public void Kill() => killed = true;
     }
 
     public static class DOTween
@@ -92,13 +99,14 @@ namespace DG.Tweening
                             t.elapsed -= t.duration;
                         }
                     }
+                    bool yoyo = t.loopType == LoopType.Yoyo;
                     if (finished)
                     {
-                        t.apply?.Invoke(1f);
+                        t.apply?.Invoke(yoyo && t.loops % 2 == 0 ? 0f : 1f);
                         t.killed = true;
                         t.onComplete?.Invoke();
                     }
-                    else t.apply?.Invoke(Eased(t.ease, t.elapsed / t.duration));
+                    else t.apply?.Invoke(Eased(t.ease, yoyo && t.loopsDone % 2 == 1 ? 1 - t.elapsed / t.duration : t.elapsed / t.duration));
                 }
                 catch (Exception e)
                 {

@@ -95,6 +95,14 @@ public class JobTests : GameTest
         Assert.True(OffshoreSafetyManager.EasyMode);
         Assert.InRange(M.Player.Budget, 250, 349);
         Assert.True(ES2.Load<bool>("EasyMode"));
+
+        // With the audio fade-in on, entering the scene fades the volume in to the kept level.
+        SceneChanger.I.EnterSceneDoFadeInAudio = true;
+        SceneChanger.I.EnterScene();
+        Run("wait 0.25");
+        Assert.InRange(DG.DeAudio.DeAudioManager.globalVolume, 0.1f, 0.9f);
+        Run("wait 0.5");
+        Assert.Equal(GameManager.PersistedGlobalVolumeLevel, DG.DeAudio.DeAudioManager.globalVolume);
         Assert.Equal(0, StubRuntime.ExceptionCount);
     }
 
@@ -173,12 +181,15 @@ public class JobTests : GameTest
             p.LastAccidentCandidateChecked = -100;
         }
         foreach (var p in Built()) p.State = State.IN_PRODUCTION;
+        var empty = Built()[0];
+        empty.TotalContent = 0;
         M.LastAccidentActuallyHappened = -100;
         float budget = M.Player.Budget, reputation = M.Player.Reputation;
 
         Run("wait 25");
         Assert.True(OffshoreTimeManager.I.MonthsElapsed >= 1);
         Assert.True(M.Player.Budget > budget);
+        Assert.Equal(0, empty.TotalProduced); // an empty reservoir yields nothing
         var hit = Assert.Single(M.Platforms, p => p.CurrentAccident != null);
         Assert.True(D(hit).alert.gameObject.activeSelf);
         Assert.Equal(M.Audios.Alarm.clip, D(hit).Source.clip);

@@ -568,10 +568,10 @@ namespace OS {
 
         void DoTmpStop()
         {
-            // Suspends production before the budget check, so the platform is suspended even when
-            // the action is refused for lack of money.
-            PlatformCardManager.I.FocusedPlatform.SuspendProduction();
+            // Suspends production before the attempt, and only when the budget pays for it.
             ContainmentActionType cat = ContainmentActionType.AllContainmentActionTypes[FocusedContainment];
+            if (OffshoreSafetyManager.I.Player.Budget >= cat.Cost)
+                PlatformCardManager.I.FocusedPlatform.SuspendProduction();
             DefaultAttemptSolveManagement(cat, I18n.T("ACC_TEMPSTOP_IMPOSSIBLE"));
             SecondaryAction.gameObject.SetActive(false);
         }

@@ -56,6 +56,9 @@ namespace OS
         var point = Point.FromString(ms);
         CreateMediumIsland(point);
         this.Taken.Add(point);
+        // As in generation, the east and west neighbours are blocked too.
+        foreach (var side in new[] { point + Point.East, point + Point.West })
+          if (VirtualGrid.I.IsPointInGrid(side)) VirtualGrid.I.SetCost(side, 1);
       }
 
       // Same order as Generate: medium islands, then platforms, then small islands.

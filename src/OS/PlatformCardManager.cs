@@ -39,6 +39,7 @@ namespace OS
         public TextMeshProUGUI ControlPanelLabel;
         public CanvasGroup FeedbackContainer;
         public TextMeshProUGUI FeedbackText;
+        private Tween feedbackHide;
         public Button Close;
         [Header("UI zones")] public RectTransform Values;
         public RectTransform MonitorPrevention;
@@ -182,7 +183,9 @@ namespace OS
             FeedbackContainer.gameObject.SetActive(true);
             FeedbackContainer.DOFade(1, 0).OnComplete(() =>
             {
-                DOVirtual.DelayedCall(1 + (message.Length * 0.2f),
+                // The fade-out of an earlier message still pending is dropped.
+                feedbackHide?.Kill();
+                feedbackHide = DOVirtual.DelayedCall(1 + (message.Length * 0.2f),
                         () => FeedbackContainer.DOFade(0, 0.2f).OnComplete(() => FeedbackContainer.gameObject.SetActive(false)));
             });
         }
@@ -198,11 +201,11 @@ namespace OS
             OffshoreSafetyManager.I.PauseGame();
             HandleAccident.gameObject.SetActive(true);  
 
-            // After 3 seconds the Handle Accident label blinks; each of the 7 loops fades it out
-            // over 0.5 s and back in.
+            // After 3 seconds the Handle Accident label blinks 7 times: each fades it out over 0.5 s
+            // and back in.
             DOVirtual.DelayedCall(3, () =>
             {
-                HandleAccident.DOFade(0, 0.5f).OnComplete(() => HandleAccident.DOFade(1, 0.5f)).SetLoops(7);
+                HandleAccident.DOFade(0, 0.5f).SetLoops(14, LoopType.Yoyo);
             });
 
             // The button is hidden just after UpdateMainAction may have shown it. Its label still

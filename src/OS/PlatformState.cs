@@ -190,12 +190,11 @@ namespace OS {
             
             if (State == StateValue.IN_PRODUCTION) {
 
-                // Production runs when there is no accident, or when the accident still allows
-                // production and content remains.
-                if (CurrentAccident == null || (!CurrentAccident.Type.ProductionImpossible && TotalContent > 0)) {
+                // Production runs while content remains, when there is no accident or the
+                // accident still allows production.
+                if ((CurrentAccident == null || !CurrentAccident.Type.ProductionImpossible) && TotalContent > 0) {
                     // The upper bound is exclusive, so with a factor of 1, or a TotalContent of 1,
-                    // the draw is always 1. With TotalContent at 0, it still yields 1 and the
-                    // clamp below brings content back to 0.
+                    // the draw is always 1.
                     var production = Random.Range(1, Math.Min((int)HydrocarbonProductionFactor, TotalContent));
                     TotalProduced += production;
                     TotalContent -= production;
@@ -305,9 +304,8 @@ namespace OS {
             }
 
             if (likelihoods.Count > 0) {
-                // Inclusive t up to totalLikelihood means that when t equals the total, no key
-                // exceeds it and no accident happens.
-                var t = Random.Range(0, totalLikelihood + 1);
+                // t lies below totalLikelihood, so some key always exceeds it.
+                var t = Random.Range(0, totalLikelihood);
                 foreach (var likelihood in likelihoods) {
                     if (likelihood.Key > t) {
                         Debug.Log("a new Accident");

@@ -14,6 +14,7 @@ namespace OS {
        
         float rectY;
         bool hidden;
+        Tween autoHide;
         public void Start () {
         	// Stores the hidden Y position so Hide can return the panel there.
         	rectY = StateInfoPanel.transform.GetComponent<RectTransform>().anchoredPosition.y;
@@ -56,9 +57,9 @@ namespace OS {
             StateInfo.text = I18n.T("FEEDBACK_KEPT_GOING_FOR", OffshoreTimeManager.I.MonthsElapsed.ToString())+"\n\n"+playerState+"\n\n"+weatherState;
 
             StateInfoPanel.transform.GetComponent<RectTransform>().DOAnchorPosY(0, 0.5f);
-            // This auto-hide call is not cancelled, so a Hide and quick Show can be closed early
-            // by the older timer.
-            DOVirtual.DelayedCall(5, ()=>{
+            // A new show replaces the older auto-hide, so a Hide and quick Show stay up five seconds.
+            autoHide?.Kill();
+            autoHide = DOVirtual.DelayedCall(5, ()=>{
             	Hide();
             } );
         }

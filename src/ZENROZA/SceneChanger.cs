@@ -54,7 +54,7 @@ namespace ZENROZA
                 if (HandleAudio && EnterSceneDoFadeInAudio)
                 {
                     DeAudioManager.globalVolume = 0;
-                    DOTween.To(() => DeAudioManager.globalVolume, x => DeAudioManager.globalVolume = GameManager.PersistedGlobalVolumeLevel, 1, EnterSceneFadeOutTime);
+                    DOTween.To(() => DeAudioManager.globalVolume, x => DeAudioManager.globalVolume = x, GameManager.PersistedGlobalVolumeLevel, EnterSceneFadeOutTime);
                 }
                 MiddleScreen.DOFade(0, EnterSceneFadeOutTime).OnComplete(() => MiddleScreen.gameObject.SetActive(false));
             }

@@ -12,7 +12,7 @@ namespace UnityEngine
         internal readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
     }
 
-    public class WWW
+    public class WWW : IDisposable
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
         volatile bool done;
@@ -42,5 +42,8 @@ namespace UnityEngine
         public bool isDone => done;
         public string error { get; private set; }
         public string text { get; private set; } = "";
+
+        /// <summary>The request holds nothing to release once done.</summary>
+        public void Dispose() { }
     }
 }
